@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DestroyOnDevice : MonoBehaviour
+{
+	void Awake()
+	{
+		Destroy(gameObject);
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class GenericPanel : GuiPanel 
+{
+	protected override void OnShown()
+	{
+
+	}
+	
+	protected override void OnHidden()
+	{
+
+	}
+}

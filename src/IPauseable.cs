@@ -1,0 +1,5 @@
+public interface IPauseable
+{
+    void Pause();
+    void Resume();
+}

@@ -1,0 +1,6 @@
+using System;
+
+public interface IRegisteredComponent
+{
+	Type GetRegisteredComponentBaseClassType();
+}

@@ -1,0 +1,5 @@
+public enum LookDirection
+{
+	Left,
+	Right
+}

@@ -1,0 +1,7 @@
+public enum RotationDirection
+{
+	Up,
+	Down,
+	Left,
+	Right,
+}
