@@ -9,7 +9,6 @@ public abstract class ApplicationStateBase : MonoBehaviour
 	public string stateName;
 	
 	[HideInInspector] public bool isRunning;
-	bool _initialized;
 	string _nextState;
 	Color _transitionColor;
 	float _transitionDuration;
@@ -19,11 +18,6 @@ public abstract class ApplicationStateBase : MonoBehaviour
 	
 	void OnEnable()
 	{
-		// Registration happens only on the first enable, while OnDisable unregisters on every
-		// disable.
-		if(_initialized) { return; }
-		_initialized = true;
-		
 		if(stateMachine != null)
 		{
 			stateMachine.Register(stateName, Enter, Exit, this);

@@ -21,12 +21,12 @@ public class Data : Singleton<Data>
     }
 
     /// <summary>
-    /// Removes only stored data. The in-memory persistent object is kept, and the next Save writes
-    /// it back.
+    /// Removes the stored data and starts over in memory, so the next Save writes no old data back.
     /// </summary>
     public void Clear()
     {
         StateStorage.ClearData(persistentDataKey);
+        persistent = new PersistentData();
     }
 
     void OnDisable()

@@ -279,7 +279,7 @@ public abstract class GuiPanel : MonoBehaviour
     
     /// <summary>
     /// The delay is in scaled time but the fade itself uses real time. Example: fading 0 to 1 over
-    /// 0.5 s reaches 0.5 at 0.25 s. The callback is skipped when start and end alpha are equal.
+    /// 0.5 s reaches 0.5 at 0.25 s.
     /// </summary>
     IEnumerator ExecuteFade(float startAlpha, float endAlpha, float duration, float delay, Action completeCallback)
     {
@@ -299,7 +299,7 @@ public abstract class GuiPanel : MonoBehaviour
             
             if(percentage >= 1.0f)
             {
-                if (startAlpha != endAlpha && completeCallback != null)
+                if (completeCallback != null)
                 {
                     completeCallback();
                 }                

@@ -13,7 +13,7 @@ public class InputManager : MonoBehaviour
 	{
 		foreach(Touch touch in Input.touches)
 		{
-			ProcessInputPos((Vector3)touch.position.normalized, touch.phase == TouchPhase.Began);
+			ProcessInputPos(new Vector3(touch.position.x / Screen.width, touch.position.y / Screen.height), touch.phase == TouchPhase.Began);
 		}
 	}
 

@@ -90,7 +90,7 @@ public class PixelStretch : MonoBehaviour
 			case StretchMethod.Fill:
 				Vector3 transformScale;
 				transformScale.z = cachedScale.z;
-				float screenAspect = Screen.width/Screen.height;
+				float screenAspect = (float)Screen.width/Screen.height;
 				if(screenAspect <= 1)
 				{
 					transformScale.x = Screen.width;
@@ -98,7 +98,7 @@ public class PixelStretch : MonoBehaviour
 				}
 				else
 				{
-					transformScale.x = Screen.width*((Screen.height)/(Screen.width));
+					transformScale.x = Screen.width*((float)(Screen.height)/(Screen.width));
 					transformScale.y = Screen.height;
 				}
 				cachedTransform.localScale = transformScale;
