@@ -141,6 +141,9 @@ public class GameTests : EngineTest
 		p.Do("wait 20");
 		Assert.Equal("GameOver", State(p));
 		Assert.True(Logged("play GameOver at volume 0"));
+		p.Do("quit");
+		Load();
+		Assert.True(Data.Instance.persistent.muted);
 	}
 
 	[Fact]
