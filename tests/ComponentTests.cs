@@ -6,7 +6,7 @@ using Xunit;
 /// <summary>The utility components, each on a GameObject driven frame by frame.</summary>
 public class ComponentTests : EngineTest
 {
-	static Touch Finger(float x, float y, TouchPhase phase, int id = 0) { return new Touch { fingerId = id, position = new Vector2(x, y), phase = phase }; }
+	static Touch Finger(float x, float y, TouchPhase phase) { return new Touch { position = new Vector2(x, y), phase = phase }; }
 
 	static GameObject Under(Transform parent, string name, Vector3 position)
 	{
@@ -431,14 +431,14 @@ public class ComponentTests : EngineTest
 		int held = 0;
 		System.Action<int> handler = n => held = n;
 		HeldFingersDetector.OnFingersHeld += handler;
-		Input.touches = new[] { Finger(1, 1, TouchPhase.Began), Finger(9, 9, TouchPhase.Began, 1) };
+		Input.touches = new[] { Finger(1, 1, TouchPhase.Began), Finger(9, 9, TouchPhase.Began) };
 		Frames(1);
 		for (int i = 0; i < frames; i++)
 		{
-			Input.touches = new[] { Finger(1, 1, TouchPhase.Stationary), Finger(9, 9, TouchPhase.Stationary, 1) };
+			Input.touches = new[] { Finger(1, 1, TouchPhase.Stationary), Finger(9, 9, TouchPhase.Stationary) };
 			Frames(1);
 		}
-		Input.touches = new[] { Finger(1, 1, TouchPhase.Ended), Finger(9, 9, TouchPhase.Stationary, 1) };
+		Input.touches = new[] { Finger(1, 1, TouchPhase.Ended), Finger(9, 9, TouchPhase.Stationary) };
 		Frames(20);
 		HeldFingersDetector.OnFingersHeld -= handler;
 		Assert.Equal(fired ? 2 : 0, held);

@@ -63,8 +63,6 @@ public abstract class UITweener : MonoBehaviour
 	float _factor;
 	bool _forward = true;
 
-	public float tweenFactor { get { return _factor; } }
-
 	public static T Begin<T>(GameObject go, float duration) where T : UITweener
 	{
 		T comp = go.GetComponent<T>();
