@@ -46,6 +46,8 @@ namespace UnityEngine
 			SystemInfo.supportsGyroscope = false;
 			PlayerPrefs.Reset();
 			GUI.color = Color.white;
+			GUI.drawn.Clear();
+			GUILayout.labels.Clear();
 			GUILayout.clicked = null;
 			Random.InitState(0);
 			FingerGestures.Reset();
