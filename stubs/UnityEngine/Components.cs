@@ -113,7 +113,7 @@ namespace UnityEngine
 			get
 			{
 				return Engine.objects.Where(go => go.activeInHierarchy).SelectMany(go => go.components)
-					.OfType<Camera>().FirstOrDefault(c => c.enabled && !c.destroyed);
+					.OfType<Camera>().FirstOrDefault(c => c.enabled);
 			}
 		}
 

@@ -382,12 +382,12 @@ namespace UnityEngine
 			return File.Exists(file) ? new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) } : null;
 		}
 
-		// Inactive objects included.
+		// Inactive objects included; destroyed ones have already left the lists.
 		public static Object[] FindObjectsOfTypeAll(Type type)
 		{
 			IEnumerable<Object> found = type == typeof(GameObject)
-				? objects()
-				: objects().SelectMany(go => go.components).Where(c => !c.destroyed && type.IsInstanceOfType(c));
+				? Engine.objects
+				: Engine.objects.SelectMany(go => go.components).Where(type.IsInstanceOfType);
 			Object[] list = found.ToArray();
 			var typed = (Object[])Array.CreateInstance(type, list.Length);
 			Array.Copy(list, typed, list.Length);
@@ -395,7 +395,5 @@ namespace UnityEngine
 		}
 
 		public static T[] FindObjectsOfTypeAll<T>() where T : Object { return (T[])FindObjectsOfTypeAll(typeof(T)); }
-
-		static IEnumerable<GameObject> objects() { return Engine.objects.Where(go => !go.destroyed).ToArray(); }
 	}
 }
