@@ -53,7 +53,7 @@ public abstract class ApplicationStateBase : MonoBehaviour
 			stateMachine = parentSM;
 			Debug.LogWarning("Gameobject '" + name + "' registered to parent's state machine since one was not provided.");
 		}
-		else
+		else if(stateMachine == null)
 		{
 			Debug.LogWarning("Gameobject '" + name + "' state machine not set and parent is not a state machine to allow for automatic setup.  This state will not respond to state changes.");
 		}

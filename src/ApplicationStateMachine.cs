@@ -101,7 +101,8 @@ public class ApplicationStateMachine : MonoBehaviour
         {
             states[stateIndex].Enter += callOnEnter;
             states[stateIndex].Exit += callOnExit;
-            states[stateIndex].targets.Add(target);
+            if (target != null)
+                states[stateIndex].targets.Add(target);
         }
         else
         {

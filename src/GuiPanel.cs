@@ -199,7 +199,7 @@ public abstract class GuiPanel : MonoBehaviour
                         }
                         else
                         {
-                            tweener.Sample(tweener.duration, false);
+                            tweener.Sample(1.0f, false);
                             tweener.Play(false);
                         }
                         
@@ -209,7 +209,7 @@ public abstract class GuiPanel : MonoBehaviour
                         tweener.Play(true);
                         break;
                     case TweenDirection.Reverse:
-                        tweener.Sample(tweener.duration, false);
+                        tweener.Sample(1.0f, false);
                         tweener.Play(false);
                         break;
                 }

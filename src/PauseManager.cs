@@ -12,7 +12,7 @@ public class PauseManager : MonoBehaviour
 	
 	public static bool isPaused;
 	
-	private static List<IPauseable> _pausables;
+	private static List<IPauseable> _pausables = new List<IPauseable>();
 	private static List<IPauseable> _deadPausables;
 	
 	private void OnDisable()

@@ -81,6 +81,9 @@ public class ComponentTests : EngineTest
 	{
 		PauseManager.isPaused = false;
 		var manager = Make<PauseManager>();
+		// Nothing has registered yet in this run: only this test registers.
+		PauseManager.Pause();
+		PauseManager.Resume();
 		var good = new Pausable();
 		var bad = new Pausable { broken = true };
 		PauseManager.Register(good);
@@ -155,7 +158,7 @@ public class ComponentTests : EngineTest
 	public void APhysicalCameraFollowsTheGyro()
 	{
 		SystemInfo.supportsGyroscope = true;
-		Input.gyro.attitude = Quaternion.Euler(10, 20, 30);
+		Input.gyro.attitude = Quaternion.identity;
 		var camera = Make<Camera>();
 		var go = new GameObject("Rig");
 		go.SetActive(false);
@@ -164,11 +167,17 @@ public class ComponentTests : EngineTest
 		rig.startOnAwake = true;
 		go.SetActive(true);
 		Frames(1);
+		// A phone lying flat looks straight down.
+		Assert.Equal(0, Vector3.Angle(new Vector3(0, -1, 0), camera.transform.forward), 1);
+		Assert.True(Input.gyro.enabled);
+		Frames(60);
+		Vector3 before = camera.transform.forward;
+		Input.gyro.attitude = Quaternion.Euler(10, 20, 30);
+		Frames(1);
 		Quaternion expected = new Quaternion(0, .7f, -.7f, 0) * Input.gyro.attitude * new Quaternion(0, 0, 1, 0) * Quaternion.Euler(0, 0, 90);
 		Quaternion actual = camera.transform.localRotation;
 		Assert.Equal(1, System.Math.Abs(Quaternion.Dot(expected, actual)) / System.Math.Sqrt(Quaternion.Dot(expected, expected) * Quaternion.Dot(actual, actual)), 3);
-		Assert.True(Input.gyro.enabled);
-		Assert.NotEqual(Vector3.zero, rig.directionalVelocity);
+		Assert.InRange(Vector3.Angle(camera.transform.forward - before, rig.directionalVelocity), 0, 2);
 
 		rig.Reset();
 		Assert.False(Input.gyro.enabled);

@@ -108,6 +108,7 @@ public class GuiTests : EngineTest
 		Assert.Equal(new[] { Visibility.Shown }, completed);
 
 		GuiManager.HidePanel(panel, -1, TweenDirection.None);
+		Assert.Equal(1, fill.fill);
 		Assert.False(panel.isShown);
 		Assert.True(panel.IsActive);
 		Frames(16);
@@ -116,6 +117,10 @@ public class GuiTests : EngineTest
 		Assert.Equal(new[] { Visibility.Shown, Visibility.Hidden }, completed);
 
 		GuiManager.ShowPanel(panel, 1, TweenDirection.Reverse);
+		Assert.Equal(1, fill.fill);
+		Frames(16);
+		Assert.Equal(0, fill.fill);
+		Assert.True(panel.IsInteractive);
 		GuiManager.HideAllPanels(3);
 		Assert.False(panel.IsActive);
 	}
@@ -224,6 +229,9 @@ public class GuiTests : EngineTest
 		Assert.Equal(0.4f, tween.fill, 2);
 		TweenFill.Begin(go, 0, 1);
 		Assert.Equal(1, go.GetComponent<UISprite>().fillAmount);
+		TweenFill.Begin(go, 1, 0.5f);
+		Frames(15);
+		Assert.Equal(0.75f, tween.fill, 2);
 
 		var plain = new GameObject("Plain");
 		plain.AddComponent<UISprite>();

@@ -38,12 +38,14 @@ public class StateMachineTests : EngineTest
 	{
 		machine.defaultState = 2;
 		Probe b = State("B");
+		b.stateMachine = machine;
 		root.SetActive(true);
 		Frames(1);
 		Assert.Equal("B", machine.CurrentState.name);
 		Assert.Equal(1, b.enters);
 		Assert.True(b.isRunning);
 		Assert.True(Logged("Flurry: event State Entered: B"));
+		Assert.False(Logged("will not respond to state changes"));
 	}
 
 	[Fact]
@@ -65,8 +67,17 @@ public class StateMachineTests : EngineTest
 		Assert.Equal("A", machine.PreviousState.name);
 		Assert.Equal(2, changed);
 
+		// A state registered with callbacks only enters and leaves like one with a target.
+		var calls = new List<string>();
+		machine.Register("C", () => calls.Add("enter"), () => calls.Add("exit"));
+		machine.ChangeState("C");
+		machine.ChangeState("A");
+		Assert.Equal(new[] { "enter", "exit" }, calls);
+		Assert.Equal("A", machine.CurrentState.name);
+		Assert.Equal(4, changed);
+
 		machine.ChangeState("Nowhere");
-		Assert.Equal("B", machine.CurrentState.name);
+		Assert.Equal("A", machine.CurrentState.name);
 		Assert.True(Logged("Error: No state by that name"));
 	}
 

@@ -68,6 +68,7 @@ public abstract class UITweener : MonoBehaviour
 		T comp = go.GetComponent<T>();
 		if (comp == null) comp = go.AddComponent<T>();
 		comp.duration = duration;
+		comp._factor = 0;
 		comp.Play(true);
 		return comp;
 	}

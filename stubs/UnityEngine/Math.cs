@@ -128,6 +128,8 @@ namespace UnityEngine
 		public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
 		{
 			t = Mathf.Clamp01(t);
+			a = a.Normalized();
+			b = b.Normalized();
 			float cos = Dot(a, b);
 			if (cos < 0) { b = new Quaternion(-b.x, -b.y, -b.z, -b.w); cos = -cos; }
 			if (cos > 0.9995f) return Lerp(a, b, t);
