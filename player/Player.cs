@@ -3,6 +3,7 @@
 // input as typed commands.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -276,14 +277,20 @@ public class Player
 		return Screen();
 	}
 
-	/// <summary>The current state, and each panel shown with its labels and buttons.</summary>
+	/// <summary>
+	/// The current state, the people seated, and each panel shown with its labels, sprites' alpha and buttons.
+	/// </summary>
 	public string Screen()
 	{
 		if (Engine.quitRequested) return "Quit.";
 		var lines = new List<string> { "state: " + (stateMachine.CurrentState == null ? "none" : stateMachine.CurrentState.name) };
+		PersonController left = personManager.leftCharacterPlaceHolder.GetComponentsInChildren<PersonController>().FirstOrDefault();
+		PersonController right = personManager.rightCharacterPlaceHolder.GetComponentsInChildren<PersonController>().FirstOrDefault();
+		if (left != null && right != null) lines.Add("  seats: " + left.name + " | " + right.name);
 		foreach (GuiPanel panel in root.GetComponentsInChildren<GuiPanel>())
 		{
 			IEnumerable<string> parts = panel.GetComponentsInChildren<UILabel>().Select(l => l.name + ": " + l.text.Replace("\n", " / "))
+				.Concat(panel.GetComponentsInChildren<SpriteRenderer>().Select(r => r.name + ": " + r.color.a.ToString("0.00", CultureInfo.InvariantCulture)))
 				.Concat(panel.GetComponentsInChildren<GuiButton>().Select(b => "[" + b.name + "]"));
 			lines.Add("  " + panel.GetType().Name + "  " + string.Join("  ", parts));
 		}
@@ -292,7 +299,7 @@ public class Player
 
 	public static void Main()
 	{
-		string prefs = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Program", "PlayerPrefs.json");
+		string prefs = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "Program", "PlayerPrefs.json");
 		var player = new Player(prefs);
 		UnityEngine.Random.InitState(Environment.TickCount);
 		Console.WriteLine(player.Screen());

@@ -62,16 +62,21 @@ public class GameTests : EngineTest
 	public void GameplaySpawnsTwoDifferentPeople()
 	{
 		Player p = Gameplay();
-		Assert.NotEqual(Seated(p.personManager.leftCharacterPlaceHolder), Seated(p.personManager.rightCharacterPlaceHolder));
+		string left = Seated(p.personManager.leftCharacterPlaceHolder), right = Seated(p.personManager.rightCharacterPlaceHolder);
+		Assert.NotEqual(left, right);
+		Assert.Contains("seats: " + left + " | " + right, p.Screen());
 		Assert.True(p.gameplayPanel.isShown);
 	}
 
+	// The gaze has not drifted yet when play starts, so the first tap's kick alone lights its side.
 	[Theory]
-	[InlineData(100, 100, -1)]
-	[InlineData(620, 100, 1)]
-	public void ATouchPushesTheGazeToItsSide(int x, int y, int side)
+	[InlineData(100, 100, -1, "LeftDanger: 0.15  RightDanger: 0.00")]
+	[InlineData(620, 100, 1, "LeftDanger: 0.00  RightDanger: 0.15")]
+	public void ATouchPushesTheGazeToItsSide(int x, int y, int side, string glow)
 	{
 		Player p = Gameplay();
+		Assert.Contains("LeftDanger: 0.00  RightDanger: 0.00", p.Screen());
+		Assert.Contains(glow, p.Do("touch " + x + " " + y));
 		p.Do("touch " + x + " " + y + " 0.5");
 		Assert.Equal(side, System.Math.Sign(p.mainCamera.position.x));
 		int look = Animator.StringToHash(side < 0 ? "Base.LookLeft" : "Base.LookRight");
