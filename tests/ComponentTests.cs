@@ -177,7 +177,10 @@ public class ComponentTests : EngineTest
 		Quaternion expected = new Quaternion(0, .7f, -.7f, 0) * Input.gyro.attitude * new Quaternion(0, 0, 1, 0) * Quaternion.Euler(0, 0, 90);
 		Quaternion actual = camera.transform.localRotation;
 		Assert.Equal(1, System.Math.Abs(Quaternion.Dot(expected, actual)) / System.Math.Sqrt(Quaternion.Dot(expected, expected) * Quaternion.Dot(actual, actual)), 3);
-		Assert.InRange(Vector3.Angle(camera.transform.forward - before, rig.directionalVelocity), 0, 2);
+		// The velocity eases toward the heading's turn at five times the frame time.
+		Vector3 turn = camera.transform.forward - before;
+		Assert.InRange(Vector3.Angle(turn, rig.directionalVelocity), 0, 2);
+		Assert.InRange(rig.directionalVelocity.magnitude / turn.magnitude, 0.15f, 0.2f);
 
 		rig.Reset();
 		Assert.False(Input.gyro.enabled);
@@ -418,15 +421,11 @@ public class ComponentTests : EngineTest
 	}
 
 	[Fact]
-	public void DefaultMobileSettingsKeepTheScreenOnAndQuitOnEscape()
+	public void DefaultMobileSettingsSetTheFrameRateAndKeepTheScreenOn()
 	{
 		Make<DefaultMobileSettings>();
 		Assert.Equal(24, Application.targetFrameRate);
 		Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
-		Frames(1);
-		Input.PressKey(KeyCode.Escape);
-		Frames(1);
-		Assert.True(Engine.quitRequested);
 	}
 
 	[Theory]

@@ -19,6 +19,8 @@ public class GameTests : EngineTest
 
 		p = Load();
 		Assert.Contains("HomePanel  highScore: 0042", p.Screen());
+		// The home screen's first show was the free ad; this one shows the banner.
+		Assert.True(Logged("AdMob: banner shown"));
 	}
 
 	[Fact]
@@ -49,12 +51,19 @@ public class GameTests : EngineTest
 		Assert.False(p.ftuePanel.isShown);
 	}
 
-	[Fact]
-	public void AClickSkipsTheTutorial()
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void AClickOrTwoFingersSkipTheTutorial(bool twoFingers)
 	{
 		Player p = Load();
 		p.Do("press startButton");
-		p.Do("click");
+		if (twoFingers)
+		{
+			Input.touches = new[] { new Touch { position = new Vector2(100, 300) }, new Touch { position = new Vector2(620, 300) } };
+			p.Do("wait 0.034");
+		}
+		else p.Do("click");
 		Assert.Equal("Gameplay", State(p));
 	}
 
@@ -65,6 +74,7 @@ public class GameTests : EngineTest
 		string left = Seated(p.personManager.leftCharacterPlaceHolder), right = Seated(p.personManager.rightCharacterPlaceHolder);
 		Assert.NotEqual(left, right);
 		Assert.Contains("seats: " + left + " | " + right, p.Screen());
+		Assert.Equal(1, Data.Instance.persistent.totalPlays);
 		Assert.True(p.gameplayPanel.isShown);
 	}
 
@@ -130,7 +140,9 @@ public class GameTests : EngineTest
 	public void PauseHoldsTheGameMuteSavesAndResumeGoesOn()
 	{
 		Player p = Gameplay();
+		Data.Instance.persistent.highScore = 7;
 		p.Do("press pauseButton");
+		Assert.Contains("PausedPanel  highScore: 0007", p.Screen());
 		Assert.True(p.pausedPanel.isShown);
 		Assert.False(p.gameplayPanel.isShown);
 		p.Do("wait 20");
