@@ -87,7 +87,7 @@ public class GameTests : EngineTest
 		Player p = Gameplay();
 		Assert.Contains("LeftDanger: 0.00  RightDanger: 0.00", p.Screen());
 		Assert.Contains(glow, p.Do("touch " + x + " " + y));
-		p.Do("touch " + x + " " + y + " 0.5");
+		Assert.Contains("score: 0001", p.Do("touch " + x + " " + y + " 0.5"));
 		Assert.Equal(side, System.Math.Sign(p.mainCamera.position.x));
 		int look = Animator.StringToHash(side < 0 ? "Base.LookLeft" : "Base.LookRight");
 		Assert.Equal(look, ReferenceManager.eyeController.animator.GetCurrentAnimatorStateInfo(0).nameHash);
