@@ -11,6 +11,11 @@ public class DebugLogRedirect : MonoBehaviour
 		Application.RegisterLogCallback(LogHandler);
 	}
 
+	void OnDestroy()
+	{
+		Application.RegisterLogCallback(null);
+	}
+
 	/// <summary>
 	/// Keeps every message without its stack trace for the on-screen view.
 	/// </summary>

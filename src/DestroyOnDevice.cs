@@ -4,6 +4,7 @@ public class DestroyOnDevice : MonoBehaviour
 {
 	void Awake()
 	{
-		Destroy(gameObject);
+		if(!Application.isEditor)
+			Destroy(gameObject);
 	}
 }

@@ -63,6 +63,11 @@ public class DragSpinner : MonoBehaviour
         FingerGestures.OnGestureEvent -= HandleFingerGesturesOnGestureEvent;
     }
 
+    void OnDestroy()
+    {
+        Disable();
+    }
+
     void HandleFingerGesturesOnGestureEvent(Gesture gesture)
     {
         if (gesture is DragGesture)

@@ -53,7 +53,7 @@ public class GuiButton : MonoBehaviour
 						tweens[i].enabled = false;
 
 						// check if this tween belongs to a GuiButton child. If so, remove it from our list of tweens to deal with
-						if( tweens[i].GetComponent<GuiButton>() != null )
+						if( tweens[i].GetComponent<GuiButton>() != null && tweens[i].gameObject != gameObject )
 								tweens[i] = null;
 				}
 		}

@@ -39,7 +39,8 @@ public class GuiManager : MonoBehaviour
 		public static void ShowPanel( GuiPanel panel )
 		{
 				Instance._lastPanel = panel;
-				Instance._activePanels.Add( panel );
+				if( !Instance._activePanels.Contains( panel ) )
+						Instance._activePanels.Add( panel );
 				panel.IsActive = true;
 		}
 
@@ -176,7 +177,7 @@ public class GuiManager : MonoBehaviour
 
 		public static void HideAllPanels( int tweenGroup )
 		{
-				var panels = CatalogAllPanels();
+				var panels = Instance._activePanels.ToArray();
 				for( int i = 0; i < panels.Length; ++ i )
 				{
 						HidePanel( panels[i], tweenGroup );
@@ -185,7 +186,7 @@ public class GuiManager : MonoBehaviour
 
 		public static void HideAllPanels( int tweenGroup, TweenDirection direction )
 		{
-				var panels = CatalogAllPanels();
+				var panels = Instance._activePanels.ToArray();
 				for( int i = 0; i < panels.Length; ++ i )
 				{
 						HidePanel( panels[i], tweenGroup, direction );

@@ -119,6 +119,11 @@ public abstract class GuiPanel : MonoBehaviour
               // group 1 is still subscribed.
               if(tweener.tweenGroup == ignoredTweenGroups) { continue; }
 
+              // Tweeners under a GuiButton are left to that button, as in Tween.
+              bool underButton = false;
+              for(Transform t = tweener.transform.parent; t != null; t = t.parent) { underButton |= t.GetComponent<GuiButton>() != null; }
+              if(underButton) { continue; }
+
               EventDelegate.Add(tweener.onFinished, HandleTweenComplete);
               // Disabled so the tweeners do not play on their own before Tween starts them.
               tweener.enabled = false;
@@ -184,7 +189,7 @@ public abstract class GuiPanel : MonoBehaviour
 			
             if (Mathf.Abs(tweener.tweenGroup) == Mathf.Abs(tweenGroup))
             {
-                _activeTweensCount++;
+                if(dontWaitForTweens == false && tweener.tweenGroup != ignoredTweenGroups) { _activeTweensCount++; }
                 // Disabled before sampling so Play restarts from the sampled end.
                 tweener.enabled = false;
                 
@@ -216,8 +221,8 @@ public abstract class GuiPanel : MonoBehaviour
             }
         }
 
-        // With no matching tweener, no completion will ever arrive, so a hide takes effect
-        // immediately.
+        // With no matching tweener to wait for, no completion will ever arrive, so a hide takes
+        // effect immediately.
         if(_activeTweensCount > 0)
         {
             IsInteractive = false;
@@ -225,7 +230,8 @@ public abstract class GuiPanel : MonoBehaviour
         }
         else if (visibilityWhenComplete == Visibility.Hidden)
         {
-            IsActive = false;
+            _hiddenAfterTweens = true;
+            GuiManager.HidePanel(this);
         }
     }
 

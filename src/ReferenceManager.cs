@@ -11,7 +11,7 @@ public class ReferenceManager : Singleton<ReferenceManager>
 	public SweatManager _sweatManager;
     public AudioManager _audioManager;
 	
-	void Start()
+	void Awake()
 	{
 		RegisterSingleton(this);	
 	}

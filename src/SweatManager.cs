@@ -11,6 +11,7 @@ public class SweatManager : MonoBehaviour
 	
 	void Awake()
 	{
+		_currentEmission = startEmissionRate;
 		UpdateEmissionRate();
 
 		if(particlesEnabled == false)

@@ -127,8 +127,7 @@ public class VideoCamera : MonoBehaviour
     void SetUVs()
     {
         float videoRatio = (float)texture.width/(float)texture.height;
-        // Only the two landscape orientations set UV values; any other orientation reuses the last
-        // values stored.
+        // Any orientation other than these four reuses the last values stored.
         switch(previousOrientation)
         {
             case ScreenOrientation.LandscapeRight:
@@ -141,6 +140,18 @@ public class VideoCamera : MonoBehaviour
                 uvPosition = new Vector3(0, 0, 0);
                 uvRotation = new Vector3(0, 0, 0);
                 uvScale = new Vector3(1, videoRatio, 0);
+            break;
+
+            case ScreenOrientation.Portrait:
+                uvPosition = new Vector3(0, 0, 0);
+                uvRotation = new Vector3(0, 0, 90);
+                uvScale = new Vector3(videoRatio, 1, 0);
+            break;
+
+            case ScreenOrientation.PortraitUpsideDown:
+                uvPosition = new Vector3(0, 0, 0);
+                uvRotation = new Vector3(0, 0, -90);
+                uvScale = new Vector3(videoRatio, 1, 0);
             break;
         }
 

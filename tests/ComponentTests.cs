@@ -152,6 +152,14 @@ public class ComponentTests : EngineTest
 		Assert.Equal("Front", spinner.closestToCamera.name);
 		Vector3 toChild = spinner.closestToCamera.position - root.transform.position;
 		Assert.Equal(0, Vector3.Angle(new Vector3(toChild.x, 0, toChild.z), Vector3.forward * -1), 0);
+
+		Object.Destroy(root);
+		Frames(1);
+		Input.touches = new[] { Finger(100, 100, TouchPhase.Began) };
+		Frames(1);
+		Input.touches = new[] { Finger(120, 100, TouchPhase.Moved) };
+		Frames(1);
+		Assert.False(Logged("Coroutine couldn't be started"));
 	}
 
 	[Fact]
@@ -236,6 +244,8 @@ public class ComponentTests : EngineTest
 		Assert.Equal(4, updates);
 		Material material = video.renderer.material;
 		Assert.Same(video.texture, material.mainTexture);
+		Assert.Equal(-1, material.GetMatrix("_Matrix")[0, 1], 3);
+		Assert.Equal(0.667f, material.GetMatrix("_Matrix")[1, 0], 3);
 
 		Screen.orientation = ScreenOrientation.LandscapeRight;
 		Frames(1);
@@ -418,6 +428,10 @@ public class ComponentTests : EngineTest
 		Assert.False(doomed == null);
 		Frames(1);
 		Assert.True(doomed == null && child == null && device == null);
+		Application.isEditor = true;
+		device = Make<DestroyOnDevice>().gameObject;
+		Frames(1);
+		Assert.False(device == null);
 	}
 
 	[Fact]

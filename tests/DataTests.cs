@@ -103,6 +103,14 @@ public class DataTests : EngineTest
 	}
 
 	[Fact]
+	public void ReferencesAreReadyBeforeAnyStart()
+	{
+		var references = Make<ReferenceManager>();
+		references._adManager = Make<AdManager>();
+		Assert.Same(references._adManager, ReferenceManager.adManager);
+	}
+
+	[Fact]
 	public void TheCameraFollowsProgressOnlyWhileRunning()
 	{
 		Player p = Load();

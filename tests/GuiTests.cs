@@ -3,6 +3,13 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
+public class CountingPanel : GenericPanel
+{
+	public int hides;
+
+	protected override void OnHidden() { hides++; }
+}
+
 public class GuiTests : EngineTest
 {
 	static T Child<T>(Transform parent, string name = "Child") where T : Component
@@ -28,15 +35,15 @@ public class GuiTests : EngineTest
 	}
 
 	// Panels are built under the manager, then the manager wakes and catalogs them.
-	static GenericPanel[] Panels(int count, System.Action<Transform> build = null)
+	static CountingPanel[] Panels(int count, System.Action<Transform> build = null)
 	{
 		var gui = new GameObject("GUI");
 		gui.SetActive(false);
 		gui.AddComponent<GuiManager>();
-		var panels = new GenericPanel[count];
+		var panels = new CountingPanel[count];
 		for (int i = 0; i < count; i++)
 		{
-			panels[i] = Child<GenericPanel>(gui.transform, "Panel" + i);
+			panels[i] = Child<CountingPanel>(gui.transform, "Panel" + i);
 			panels[i].index = i;
 			panels[i].group = i == 2 ? "extra" : "main";
 			Child<BoxCollider>(panels[i].transform);
@@ -93,16 +100,31 @@ public class GuiTests : EngineTest
 	public void TweensShowAPanelInteractiveWhenDoneAndHideItAtTheEnd()
 	{
 		TweenFill fill = null, other = null;
-		GenericPanel panel = Panels(1, t => { fill = Fill(t, 1); other = Fill(t, 2); })[0];
+		GuiButton inner = null;
+		// The first panel also holds an ignored group -1 and a button's quicker tween; the second
+		// stays hidden.
+		CountingPanel[] p = Panels(2, t =>
+		{
+			TweenFill first = Fill(t, 1);
+			if (fill != null) return;
+			fill = first;
+			other = Fill(t, 2);
+			Fill(t, -1);
+			inner = Child<GuiButton>(t, "Button");
+			Fill(inner.transform, 1).duration = 0.1f;
+		});
+		CountingPanel panel = p[0];
 		var completed = new List<Visibility>();
 		panel.OnTweenComplete += completed.Add;
 
 		GuiManager.ShowPanel(panel, 1);
+		inner.SendMessage("OnPress", true);
 		Assert.False(panel.IsInteractive);
 		Assert.Equal(TweenActivity.Animating, panel.tweenActivity);
 		Frames(10);
 		Assert.Equal(0.67f, fill.fill, 2);
 		Assert.Equal(1, other.fill);
+		Assert.False(panel.IsInteractive);
 		Frames(6);
 		Assert.True(panel.IsInteractive);
 		Assert.Equal(new[] { Visibility.Shown }, completed);
@@ -121,8 +143,11 @@ public class GuiTests : EngineTest
 		Frames(16);
 		Assert.Equal(0, fill.fill);
 		Assert.True(panel.IsInteractive);
+		int hides = panel.hides, hidden = p[1].hides;
 		GuiManager.HideAllPanels(3);
 		Assert.False(panel.IsActive);
+		Assert.Equal(hides + 1, panel.hides);
+		Assert.Equal(hidden, p[1].hides);
 	}
 
 	[Fact]
@@ -165,7 +190,10 @@ public class GuiTests : EngineTest
 		swap.swapSpriteName = "down";
 		swap.makePixelPerfect = false;
 		swap.manualDimensions = new Vector2(80, 20);
-		pressTween = Fill(go.transform, 0);
+		go.AddComponent<UISprite>().type = UISprite.Type.Filled;
+		pressTween = go.AddComponent<TweenFill>();
+		pressTween.duration = 0.5f;
+		pressTween.from = 0;
 		flashTween = Fill(go.transform, 1);
 		GuiButton inner = Child<GuiButton>(go.transform, "Inner");
 		go.SetActive(true);

@@ -127,6 +127,7 @@ namespace UnityEngine
 				{
 					behaviour.Sleep();
 					behaviour.StopAllCoroutines();
+					if (behaviour.awoken) behaviour.Call("OnDestroy");
 				}
 				obj.destroyed = true;
 				var component = obj as Component;
@@ -142,9 +143,13 @@ namespace UnityEngine
 			objects.Remove(go);
 			foreach (Component c in go.components)
 			{
-				c.destroyed = true;
 				var behaviour = c as MonoBehaviour;
-				if (behaviour != null) behaviour.StopAllCoroutines();
+				if (behaviour != null)
+				{
+					behaviour.StopAllCoroutines();
+					if (behaviour.awoken) behaviour.Call("OnDestroy");
+				}
+				c.destroyed = true;
 			}
 			foreach (Transform child in go.transform.children) MarkDestroyed(child.gameObject);
 		}
@@ -283,7 +288,10 @@ namespace UnityEngine
 		public static int targetFrameRate { get; set; }
 		public static SystemLanguage systemLanguage { get; set; }
 
-		public static void RegisterLogCallback(LogCallback handler) { callbacks += handler; }
+		public static bool isEditor { get; set; }
+
+		// One handler at a time; null removes it.
+		public static void RegisterLogCallback(LogCallback handler) { callbacks = handler; }
 		public static void OpenURL(string url) { Debug.Log("Application: open " + url); }
 
 		// OnApplicationQuit, then OnDisable everywhere; the host then stops.
@@ -297,6 +305,7 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			callbacks = null;
+			isEditor = false;
 			targetFrameRate = 0;
 			systemLanguage = SystemLanguage.English;
 		}
