@@ -46,12 +46,12 @@ public class ContentManager : MonoBehaviour
             if (obj.hideFlags == HideFlags.NotEditable || obj.hideFlags == HideFlags.HideAndDontSave)
                 continue;
 
-            ContentController spawnPoint = obj.GetComponent<ContentController>();
+            ContentController controller = obj.GetComponent<ContentController>();
 
-            if (spawnPoint == null) 
+            if (controller == null) 
             	continue;
 
-            toReturn.Add(spawnPoint);
+            toReturn.Add(controller);
         }
         return toReturn;
     }

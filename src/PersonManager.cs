@@ -80,19 +80,19 @@ public class PersonManager : MonoBehaviour
 	{
 		int currentPlayCount = Data.Instance.persistent.totalPlays;
 		
-		List<int> johnsHatch = new List<int>();
+		List<int> weightedIndices = new List<int>();
 		for(int i = 0; i < people.Length; ++i)
 		{
 			if(people[i] != ignorePerson && currentPlayCount >= people[i].minimumPlaysToSee)
 			{
 				// Weighting
-				for(int json = 0; json < people[i].spawnWeight; ++json)
-					johnsHatch.Add(i);
+				for(int copy = 0; copy < people[i].spawnWeight; ++copy)
+					weightedIndices.Add(i);
 			}
 		}
 
-		int rand = Random.Range(0, johnsHatch.Count);
+		int rand = Random.Range(0, weightedIndices.Count);
 
-		return people[ johnsHatch[rand] ];
+		return people[ weightedIndices[rand] ];
 	}
 }
