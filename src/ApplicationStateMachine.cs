@@ -246,8 +246,7 @@ public class ApplicationStateMachine : MonoBehaviour
     {
         // Names match case-insensitively. With duplicate names the first wins, and no match
         // returns -1.
-        int index = states.FindIndex(x => x.name.ToLower() == stateName.ToLower());
-        return index;
+        return states.FindIndex(x => x.name.ToLower() == stateName.ToLower());
     }
 	
 	/// <summary>

@@ -280,7 +280,7 @@ public class DragSpinner : MonoBehaviour
 
     public void LocateNearest()
     {
-        float closestDistance = System.Single.MaxValue;
+        float closestDistance = float.MaxValue;
 
         // Iterating a Transform visits only direct children. When distances tie, the first child
         // found is kept.

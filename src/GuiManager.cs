@@ -260,7 +260,6 @@ public class GuiManager : MonoBehaviour
 	
 	public static GuiPanel[] CatalogAllPanels() 
 	{
-		GuiPanel[] panels = Resources.FindObjectsOfTypeAll<GuiPanel>();
-		return panels;
+		return Resources.FindObjectsOfTypeAll<GuiPanel>();
 	}
 }

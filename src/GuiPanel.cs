@@ -51,11 +51,9 @@ public abstract class GuiPanel : MonoBehaviour
         {
             Initialize();
 
-            bool val = value;
-
             // Hiding stops running fades. OnHidden is skipped when the hide came from tween
             // completion, because Tween already called it.
-            if (val == false)
+            if (value == false)
             {
                 StopAllCoroutines();
                 _gameObject.SetActive(false);
@@ -68,7 +66,7 @@ public abstract class GuiPanel : MonoBehaviour
 
                 _hiddenAfterTweens = false;
             }
-            else if(val == true)
+            else if(value == true)
             {
                 // Showing always calls OnShown, even when already active.
                 _gameObject.SetActive(true);

@@ -98,7 +98,7 @@ public class PixelStretch : MonoBehaviour
 				}
 				else
 				{
-					transformScale.x = Screen.width*((float)(Screen.height)/(Screen.width));
+					transformScale.x = Screen.width*((float)Screen.height/Screen.width);
 					transformScale.y = Screen.height;
 				}
 				cachedTransform.localScale = transformScale;

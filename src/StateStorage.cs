@@ -27,8 +27,7 @@ public class StateStorage {
     
     public static void SaveData<T>( string key, T source, bool save = true ) {
         
-        string j = string.Empty;         
-            j = JSONDeserializer.Set( source );
+        string j = JSONDeserializer.Set( source );
 
         if( string.IsNullOrEmpty( j ) == true ) {
             Debug.LogWarning( "Failed to save serialize data" );

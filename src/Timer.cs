@@ -26,8 +26,7 @@ public class Timer : MonoBehaviour
     {
         get {
             // Whole minutes, e.g. 125.7 seconds gives 2.
-            float totalSeconds = time / 60;
-            return ((int)totalSeconds);
+            return (int)(time / 60);
         }
     }
     /// <summary>
@@ -41,8 +40,7 @@ public class Timer : MonoBehaviour
         get 
         {
             // Seconds within the current minute, e.g. 125.7 gives 5.
-            float totalSeconds = time % 60;
-            return ((int)totalSeconds);
+            return (int)(time % 60);
         }
     }
     /// <summary>

@@ -66,7 +66,7 @@ public class VideoCamera : MonoBehaviour
         int height = 0;
 
         //get the screen ratio:
-        float screenRatio = (float)Screen.width / (float)Screen.height;
+        float screenRatio = (float)Screen.width / Screen.height;
 
         //predefined ratios of its primary cameras on aspects 4:3, 9:16 (or as close as it can possibly get to)
         //these are the only sizes that actually give us the correct ratio on iphone 4/4s, dynamic loading of sizes didn't work for us:
@@ -115,7 +115,7 @@ public class VideoCamera : MonoBehaviour
     //make the UV easily vizualizable in the editor for testing:
     void EditorMode()
     {
-        float videoRatio = (float)texture.width/(float)texture.height;
+        float videoRatio = (float)texture.width/texture.height;
         uvPosition = new Vector3(0, 0, 0);
         uvRotation = new Vector3(0, 0, 0);
         uvScale = new Vector3(1, videoRatio, 0);
@@ -126,7 +126,7 @@ public class VideoCamera : MonoBehaviour
     //assume orientation is portrait and set uvs appropriatly:
     void SetUVs()
     {
-        float videoRatio = (float)texture.width/(float)texture.height;
+        float videoRatio = (float)texture.width/texture.height;
         // Any orientation other than these four reuses the last values stored.
         switch(previousOrientation)
         {
@@ -178,7 +178,7 @@ public class VideoCamera : MonoBehaviour
             if (texture.didUpdateThisFrame)
             {
                 //scale our geo accordingly:
-                float aspectRatio = (float)texture.width / (float)texture.height;
+                float aspectRatio = (float)texture.width / texture.height;
                 float shortestSide = Mathf.Min(Screen.height, Screen.width);
                 // Both axes use the video aspect, so the quad is square, e.g. 640x480 video on a
                 // 1024x768 screen gives 768 * 1.333 = 1024 on each axis.
