@@ -191,7 +191,7 @@ public class ApplicationStateMachine : MonoBehaviour
             history.Add(states[stateIndex]);
 			
 			//track event in flurry
-			Flurry.LogEvent("State Entered: " + states[stateIndex].name.ToUpper());
+			Flurry.LogEvent(FlurryEvents.ENTERED_STATE + states[stateIndex].name.ToUpper());
 			
 			if (debugstates) Debug.Log("(+) " + gameObject.name + " entered state: " + states[stateIndex].name);
             if (states[stateIndex].Enter != null)

@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using System.Collections .Generic;
+using System.Collections.Generic;
 using System.Linq;
 
 public class PauseManager : MonoBehaviour 
